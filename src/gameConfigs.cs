@@ -214,6 +214,7 @@ public class gameConfigs : MonoBehaviour
 			StartCoroutine(loadBackupUrl());
 			
 			Analytics.gua.sendEventHit("gamexml", "s3error", null, -1);
+			yield break;
 			
 			
 			
