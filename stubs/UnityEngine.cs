@@ -225,6 +225,7 @@ namespace UnityEngine
 
 		public static void Frame () {
 			Time.time += frameTime;
+			IEnumerator[] waiting = coroutines.ToArray();
 			foreach (MonoBehaviour b in behaviours.ToArray()) {
 				if (started.Contains(b) || !b.gameObject.activeInHierarchy) continue;
 				started.Add(b);
@@ -234,7 +235,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray()) {
 				if (b.gameObject.activeInHierarchy) Send(b, "Update");
 			}
-			foreach (IEnumerator routine in coroutines.ToArray()) {
+			foreach (IEnumerator routine in waiting) {
 				WaitForSeconds wait = routine.Current as WaitForSeconds;
 				if (wait == null || Time.time >= wait.until) Step(routine);
 			}
