@@ -97,11 +97,12 @@ public class gameConfigs : MonoBehaviour
 		WWW www = new WWW(pathh);
 		yield return www;
 		
-		if (www.error == null) {
+		XmlDocument xmlDoc = new XmlDocument();
+		string xmlError = www.error;
+		if (xmlError == null) try { xmlDoc.LoadXml (www.text); } catch (XmlException e) { xmlError = e.Message; }
+		if (xmlError == null) {
 			
 			
-			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.LoadXml (www.text);
 			
 			
 			Debug.Log ("xml taken from S3 server");
@@ -208,7 +209,7 @@ public class gameConfigs : MonoBehaviour
 			
 		}else {
 			
-			Debug.Log ("Unity XMl ERROR111: " + www.error);
+			Debug.Log ("Unity XMl ERROR111: " + xmlError);
 			
 			
 			StartCoroutine(loadBackupUrl());
@@ -286,12 +287,13 @@ public class gameConfigs : MonoBehaviour
 		WWW www = new WWW(backupLink);
 		yield return www;
 		
-		if (www.error == null) {
+		XmlDocument xmlDoc = new XmlDocument();
+		string xmlError = www.error;
+		if (xmlError == null) try { xmlDoc.LoadXml (www.text); } catch (XmlException e) { xmlError = e.Message; }
+		if (xmlError == null) {
 			
 			Debug.Log ("xml taken from bribevia server");
 			
-			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.LoadXml (www.text);
 			XmlNode node = xmlDoc.SelectNodes("gameconfigs/mpad")[0];
 			
 			if ((node.Attributes.GetNamedItem("need").Value == "true")) {
@@ -377,7 +379,7 @@ public class gameConfigs : MonoBehaviour
 		}else {
 			
 			
-			Debug.Log ("Unity XMl Backup Bribevia ERROR22: " + www.error);
+			Debug.Log ("Unity XMl Backup Bribevia ERROR22: " + xmlError);
 			
 			Analytics.gua.sendEventHit("gamexml", "timuzerror", null, -1);
 			

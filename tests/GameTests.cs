@@ -118,6 +118,16 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
+	public void PortalPageFromBothServersFallsBackToBundledConfig () {
+		served["/xmltimuz/allcomman.xml"] = served["/mg/allcomman.xml"] = "<html><body>Sign in to the Wi-Fi<br></body></html>";
+		Program.Load(1, false);
+		string shown = Run("wait 1");
+		Assert.Contains("Analytics event gamexml/s3error", shown);
+		Assert.Contains("balatmm game xml taken from local..", shown);
+		Assert.Equal(1, Count(shown, "Application.LoadLevel menu"));
+	}
+
+	[Fact]
 	public void MenuAdShowsOpensItsLinkThenLoadsMenu () {
 		Assert.Contains("GUITexture https://ads.example/img1.png shown", Start("3_1_1_0", "true", portrait: true));
 		Assert.Contains("Application.OpenURL https://ads.example/menuad", Run("click 10 10", "wait 1.5"));
