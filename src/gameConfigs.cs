@@ -68,7 +68,7 @@ public class gameConfigs : MonoBehaviour
 	private string actionn = "";
 	private string popupImgLink = "";
 	private int k;
-	private GameObject menuImg;
+	private GameObject popup;
 	void Awake () {
 	
 	DontDestroyOnLoad(gameObject);
@@ -588,10 +588,10 @@ public class gameConfigs : MonoBehaviour
 			}
 
 			
-			if (menuImg)
+			if (popup)
 			{
 				
-				menuImg.SetActive(false);
+				popup.SetActive(false);
 				
 				
 				
@@ -608,10 +608,10 @@ public class gameConfigs : MonoBehaviour
 			
 			print ("balatm Inmgame...");
 			
-			if (menuImg)
+			if (popup)
 			{
 				
-				menuImg.SetActive(false);
+				popup.SetActive(false);
 				
 				
 				
@@ -632,9 +632,9 @@ public class gameConfigs : MonoBehaviour
 			jo.CallStatic ("GPLUS","true");
 			
 			
-			if (menuImg)
+			if (popup)
 			{
-				menuImg.SetActive(true);
+				popup.SetActive(true);
 				
 			}
 			
@@ -653,9 +653,9 @@ public class gameConfigs : MonoBehaviour
 			jo.CallStatic ("GPLUS","true");
 			
 			
-			if (menuImg)
+			if (popup)
 			{
-				menuImg.SetActive(true);
+				popup.SetActive(true);
 				
 			}
 			
@@ -747,23 +747,23 @@ public class gameConfigs : MonoBehaviour
 		
 		if (www.error == null) {
 			
-			menuImg= new GameObject ();
+			popup= new GameObject ();
 			
-			DontDestroyOnLoad (menuImg);
+			DontDestroyOnLoad (popup);
 			
-			menuImg.AddComponent ("GUITexture");
+			popup.AddComponent ("GUITexture");
 			
-			menuImg.transform.localScale = Vector3.zero;
+			popup.transform.localScale = Vector3.zero;
 			
-			menuImg.guiTexture.pixelInset = new Rect(0,0,Screen.width *0.18f,Screen.width *0.18f );
-			
-			
-			menuImg.transform.position = new Vector3(0.78f,0.38f,11);
+			popup.guiTexture.pixelInset = new Rect(0,0,Screen.width *0.18f,Screen.width *0.18f );
 			
 			
-			menuImg.guiTexture.texture = www.texture;
+			popup.transform.position = new Vector3(0.78f,0.38f,11);
 			
-			menuImg.SetActive(false);
+			
+			popup.guiTexture.texture = www.texture;
+			
+			popup.SetActive(false);
 			
 			
 		} else {
@@ -780,9 +780,9 @@ public class gameConfigs : MonoBehaviour
 	public void setPoupPos (float xx, float yy, int zz)
 	{
 		
-		if (menuImg)
+		if (popup)
 		{
-		menuImg.transform.position = new Vector3(xx,yy,zz);
+		popup.transform.position = new Vector3(xx,yy,zz);
 		}
 		
 		
@@ -792,9 +792,9 @@ public class gameConfigs : MonoBehaviour
 public void setPoupSize (float allsize)
 	{
 		
-		if (menuImg)
+		if (popup)
 		{
-		menuImg.guiTexture.pixelInset = new Rect(0,0,Screen.width *allsize, Screen.width *allsize );
+		popup.guiTexture.pixelInset = new Rect(0,0,Screen.width *allsize, Screen.width *allsize );
 			}
 		
 		
@@ -805,9 +805,9 @@ public void setPoupSize (float allsize)
 	{
 		
 		
-		if (menuImg)
+		if (popup)
 		{
-		menuImg.SetActive(false);
+		popup.SetActive(false);
 		}
 		
 		
@@ -818,9 +818,9 @@ public void setPoupSize (float allsize)
 		
 		if (Application.loadedLevelName == "LoadingScene" || Application.loadedLevelName == "cartMenu")
 		{
-			if (menuImg)
+			if (popup)
 			{
-			menuImg.SetActive(false);
+			popup.SetActive(false);
 			}
 		}
 		
@@ -830,10 +830,10 @@ public void setPoupSize (float allsize)
 	void MovementControl (Vector2 position) {
 		
 		
-		if ( menuImg!=null &&  menuImg.guiTexture!=null && menuImg.activeInHierarchy ){
+		if ( popup!=null &&  popup.guiTexture!=null && popup.activeInHierarchy ){
 			
 			
-			if (menuImg.guiTexture.GetScreenRect().Contains(position)){
+			if (popup.guiTexture.GetScreenRect().Contains(position)){
 				
 				Analytics.gua.sendEventHit("pages", "popupadclick", null, -1);
 				
