@@ -445,7 +445,7 @@ public class gameConfigs : MonoBehaviour
 		Application.OpenURL("market://details?id=com.timuzsolutions.transporter3d");
 	}
 	
-	void showAbMobAdFinal5 () {
+	void showAdMobAd () {
 		
 		print ("balatm showAbMobAd in showAbMobAdFinal");
 		
@@ -504,7 +504,7 @@ public class gameConfigs : MonoBehaviour
 		
 	}
 	
-	void forRateCheck () {
+	void forBackKeyCheck () {
 		
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -540,7 +540,7 @@ public class gameConfigs : MonoBehaviour
 		
 		
 		
-		forRateCheck();
+		forBackKeyCheck();
 		
 		
 		if (Input.GetMouseButtonUp(0))
@@ -676,7 +676,7 @@ public class gameConfigs : MonoBehaviour
 			actionn=allActions[k];
 			Debug.Log ("unity Run Action****************"+actionn);
 			if (actionn == ACTION_Admob ) {
-				showAbMobAdFinal5();
+				showAdMobAd();
 				
 			} else if (actionn == ACTION_Chart ) {
 				
