@@ -136,10 +136,10 @@ public class gameConfigs : MonoBehaviour
 			
 			
 			XmlNode node2 = xmlDoc.SelectNodes("gameconfigs/g"+gameXML_ID)[0];
-			string xxz=(node2.Attributes.GetNamedItem ("st").Value);
+			string adSetup=(node2.Attributes.GetNamedItem ("st").Value);
 			
 			
-			string[] d= xxz.Split(new char[]{'_'});
+			string[] d= adSetup.Split(new char[]{'_'});
 			
 			if (needMenuAd && d[0]!=null){
 				ImageLoader.mee.loadImageForMenuAd (d[0], menuAdImgPath);
@@ -316,9 +316,9 @@ public class gameConfigs : MonoBehaviour
 				
 			}
 			XmlNode node2 = xmlDoc.SelectNodes("gameconfigs/g"+gameXML_ID)[0];
-			string xxz=(node2.Attributes.GetNamedItem ("st").Value);
+			string adSetup=(node2.Attributes.GetNamedItem ("st").Value);
 			
-                       string[] d= xxz.Split(new char[]{'_'});
+                       string[] d= adSetup.Split(new char[]{'_'});
 			
 
 			
@@ -883,10 +883,10 @@ public void setPoupSize (float allsize)
 	
 	
 	XmlNode node2 = xmlDoc.SelectNodes("gameconfigs/g"+gameXML_ID)[0];
-	string xxz=(node2.Attributes.GetNamedItem ("st").Value);
+	string adSetup=(node2.Attributes.GetNamedItem ("st").Value);
 	
 	
-	string[] d= xxz.Split(new char[]{'_'});
+	string[] d= adSetup.Split(new char[]{'_'});
 	
 	if (needMenuAd && d[0]!=null){
 		ImageLoader.mee.loadImageForMenuAd (d[0], menuAdImgPath);
