@@ -530,8 +530,7 @@ public class gameConfigs : MonoBehaviour
 	}
 	
 	void localnotif () {
-		PushNotificationsAndroid snotif = new PushNotificationsAndroid();
-		snotif.scheduleLocalNotification(localNotifText,3600*24);
+		new PushNotificationsAndroid().scheduleLocalNotification(localNotifText,3600*24);
 		
 	}
 	
